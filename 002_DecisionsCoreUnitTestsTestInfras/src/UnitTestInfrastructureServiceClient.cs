@@ -55,6 +55,7 @@ namespace Decisions.Core.UnitTests.TestInfrastructure
 				WCFCallInfo callInfo = new WCFCallInfo();
 				callInfo.ServiceUrl = callUrl;
 				callInfo.MethodName = "PostUnitTestValue";
+				callInfo.Binding = callBinding;
 
 				// Parameter names and order must match the service operation's signature.
 				System.Collections.Generic.List<WCFCallParameterInfo> parameterInfos = new System.Collections.Generic.List<WCFCallParameterInfo>();
