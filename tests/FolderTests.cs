@@ -19,15 +19,15 @@ namespace Tests
         [SetUp]
         public void ClearResults() => UnitTestController.ClearTestResults();
 
-        /// <summary>Runs the command as the example does and gives what it printed.</summary>
-        internal static string Run(string command, string answer = "")
+        /// <summary>What the action printed to the console.</summary>
+        internal static string Printed(Action action)
         {
             TextWriter console = Console.Out;
             var output = new StringWriter();
             Console.SetOut(output);
             try
             {
-                Host.Execute(command, new StringReader(answer));
+                action();
             }
             finally
             {
@@ -35,6 +35,9 @@ namespace Tests
             }
             return output.ToString();
         }
+
+        /// <summary>Runs the command as the example does and gives what it printed.</summary>
+        private static string Run(string command, string answer = "") => Printed(() => Host.Execute(command, new StringReader(answer)));
 
         private static string[] Results() => UnitTestController.Results.Select(r => r.ToString()).ToArray();
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -66,18 +65,11 @@ namespace Tests
         public void AFailedCallIsLoggedAndRethrown()
         {
             var client = new UnitTestInfrastructureServiceClient { Url = FreeLoopbackUrl() + "UnitTestInfrastructureService" };
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                Assert.That(() => client.PostUnitTestValue(null, "nowhere", "lost"), Throws.Exception);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.That(output.ToString(), Does.Contain("[ERROR] [UnitTestInfrastructureServiceClient] [CLIENT] [PostUnitTestValue] error calling"));
+            string output = FolderTests.Printed(() =>
+                Assert.That(() => client.PostUnitTestValue(null, "nowhere", "lost"), Throws.Exception));
+            // A null category fails in the service, whose fault reply throws at the client.
+            Assert.That(() => new UnitTestInfrastructureServiceClient().PostUnitTestValue(null, null, "x"), Throws.InstanceOf<FaultException>());
+            Assert.That(output, Does.Contain("[ERROR] [UnitTestInfrastructureServiceClient] [CLIENT] [PostUnitTestValue] error calling"));
         }
 
         [Test]
